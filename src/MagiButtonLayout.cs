@@ -83,7 +83,7 @@ public class MagiButtonLayout : MonoBehaviour {
                 }
 
                 //前回交換した番号に合わせてスクロール位置をずらす
-                if (PlayerPrefs.HasKey("LastTradeNumber") && PlayerPrefs.GetInt("LastTradeNumber") > 9)
+                if (i == count && PlayerPrefs.HasKey("LastTradeNumber") && PlayerPrefs.GetInt("LastTradeNumber") > 9)
                 {
                     // Shifts by rows of three past the ninth entry, e.g. 16 gives ceil(7/3) = 3
                     // rows, or 12.36 units.
