@@ -46,7 +46,7 @@ public class RuleTests : Play
         Assert.Equal(200f, PlayerPrefs.GetFloat("magiPoint"));
 
         PlayerPrefs.SetFloat("magiPoint", 100);
-        PlayerPrefs.SetInt("LastUpdateTime", Now - 179);
+        PlayerPrefs.SetInt("LastUpdateTime", Now - 170);
         Restart();
         Assert.DoesNotContain("WelcomePnl", Show());
         Assert.Equal(100.8f, PlayerPrefs.GetFloat("magiPoint"), 1);

@@ -132,7 +132,8 @@ namespace UnityEngine
 
         static void Log(Exception e)
         {
-            string text = e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n')[0].Trim();
+            string at = Array.Find(e.StackTrace?.Split('\n') ?? new string[0], l => !l.Trim().StartsWith("at UnityEngine."));
+            string text = e.GetType().Name + ": " + e.Message + " " + at?.Trim();
             if (logged.Add(text)) Console.WriteLine(text);
         }
 
