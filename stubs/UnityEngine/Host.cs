@@ -162,9 +162,7 @@ namespace UnityEngine
             var map = new Dictionary<Object, Object>();
             var root = Copy(source, map);
             foreach (var pair in map)
-                if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
-            root.transform.localPosition = source.transform.localPosition;
-            root.transform.localScale = source.transform.localScale;
+                if (pair.Key is Component c) CopyFields(c, (Component)pair.Value, map);
             root.name = source.name + "(Clone)";
             root.transform.Link(parent);
             if (position.HasValue) root.transform.position = position.Value;
@@ -179,13 +177,7 @@ namespace UnityEngine
             map[source.transform] = go.transform;
             foreach (var c in source.components)
                 if (!(c is Transform)) map[c] = go.Attach((Component)Activator.CreateInstance(c.GetType(), true));
-            foreach (var child in source.transform.children)
-            {
-                var copy = Copy(child.gameObject, map);
-                copy.transform.Link(go.transform);
-                copy.transform.localPosition = child.localPosition;
-                copy.transform.localScale = child.localScale;
-            }
+            foreach (var child in source.transform.children) Copy(child.gameObject, map).transform.Link(go.transform);
             return go;
         }
 

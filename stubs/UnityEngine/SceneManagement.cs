@@ -41,7 +41,8 @@ namespace UnityEngine
             set
             {
                 allow = value;
-                Host.pendingScene = value ? scene : Host.pendingScene == scene ? null : Host.pendingScene;
+                if (value) Host.pendingScene = scene;
+                else if (Host.pendingScene == scene) Host.pendingScene = null;
             }
         }
     }
