@@ -186,7 +186,7 @@ public class Game
     static IEnumerable Video(string how)
     {
         var ad = RewardBasedVideoAd.Instance;
-        if (how == "ok") ad.Available = !(ad.CloseEarly = false);
+        if (how == "ok") { ad.Available = true; ad.CloseEarly = false; }
         else if (how == "skip") ad.CloseEarly = true;
         else if (how == "fail") ad.Available = false;
         else throw new FormatException("say ok, skip or fail");
