@@ -1321,11 +1321,10 @@ void MonsterReplacement(){
 
    string RebootAutoTimerText(int n){
     StringBuilder sb = new StringBuilder ();
-    int h = n / 3600;
     int m = n / 60;
     sb.Append (HalfToFull(string.Format("{00:00}", m)));
     sb.Append ("：");
-    int s = n - ((h * 3600) + (m * 60));
+    int s = n - (m * 60);
     sb.Append (HalfToFull (string.Format ("{00:00}", s)));
     return sb.ToString ();
   }

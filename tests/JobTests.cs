@@ -157,6 +157,9 @@ public class JobTests : Play
         Assert.Contains("AutoTimeButton/Icon [reboot]", screen);
         Assert.Contains("AutoTimeButton/Reboot:", screen);
         Assert.DoesNotContain("MessagePnl", screen);
+        PlayerPrefs.SetInt("AutoEndTime", Now + 1);
+        Run("wait 0.1");
+        Assert.Matches("AutoTimeButton/Reboot: ６０：０[０１]", Show());
         PlayerPrefs.SetInt("AutoEndTime", Now - 3600);
         Run("wait 0.1", "bonus");
         screen = Show();
