@@ -136,13 +136,19 @@ public class AdMob : MonoBehaviour
     public void RewardAd()
     {
         // RewardBasedVideoAd.Instance is a shared singleton, so every call here works on the same
-        // object.
+        // object, and the handlers are registered on the first call only.
+        bool registered = _reward != null;
         _reward = RewardBasedVideoAd.Instance;
 
         string ad_id = "YOUR_REWARDED_AD_UNIT_ID";
 
         var request = new AdRequest.Builder()
             .Build();
+        if (registered)
+        {
+            _reward.LoadAd(request, ad_id);
+            return;
+        }
 
         //イベントを登録 最後に
         //報酬もらえた
@@ -195,6 +201,8 @@ public class AdMob : MonoBehaviour
     public void RewardShow(int n)
     {
         //報酬の種類を設定
+        isCrystal = false;
+        isDouble = false;
         switch (n)
         {
             case 0:
@@ -259,7 +267,7 @@ public class AdMob : MonoBehaviour
         }
         else
         {
-            // isCrystal and isDouble stay set until some video is closed.
+            // isCrystal and isDouble stay set until the next RewardShow sets the kind.
             LoadPnl.SetActive(false);
             Retry_flg = true;
             GameCtrl.GetComponent<MagiGameController>().ErrMessage();

@@ -782,6 +782,7 @@ void MonsterReplacement(){
 	{
 		bool Dflg = false;
 		int n = 0;
+		ReplacementFlg = false;
 		// Later matches overwrite earlier ones. A drop target and a swap target can both be set on
 		// the same release.
 		foreach (GameObject Obj in ObjectList) {
@@ -855,9 +856,9 @@ void MonsterReplacement(){
 				}
 			}
 		}
-		// The timestamp is rewritten every frame, so the gap is always measured from the previous
-		// frame.
-		PlayerPrefs.SetInt("LastUpdateTime", MagiTimer.GetUnixTime(DateTime.Now));
+		// The timestamp moves on by the whole UpdateTime steps passed, so the seconds short of a step
+		// count toward the next one.
+		PlayerPrefs.SetInt("LastUpdateTime", PlayerPrefs.GetInt("LastUpdateTime") + (MagiTimer.GetUnixTime(DateTime.Now) - PlayerPrefs.GetInt("LastUpdateTime")) / MagiNumberSetting.UpdateTime * MagiNumberSetting.UpdateTime);
 		PointText.text = Mathf.FloorToInt(PlayerPrefs.GetFloat("magiPoint")).ToString() + "%";
 	}
 

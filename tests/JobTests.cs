@@ -101,6 +101,9 @@ public class JobTests : Play
         var screen = Show();
         Assert.Contains("[monster002] at (-3.0, 0.0, 0.0)", screen);
         Assert.Contains("[monster004] at (4.0, 0.0, 0.0)", screen);
+        // A long press on an empty slot released over a monster leaves no swap behind.
+        Run("drag 0 1", "drag 3 3");
+        Assert.Equal("0:2,0:0:4,3:", Status);
     }
 
     [Fact]
@@ -137,6 +140,13 @@ public class JobTests : Play
         Assert.Contains("PointText: 120%", screen);
         Assert.Contains("PowerIMG [power] at (0.0, 0.0, 0.0)", screen);
         Assert.Contains("PowerIMGR [power_reserve] at (-537.6, 0.0, 0.0)", screen);
+        // During play, seconds short of a whole step count toward the next one.
+        MagiNumberSetting.UpdateTime = 60;
+        int last = Now - 100;
+        PlayerPrefs.SetInt("LastUpdateTime", last);
+        Run("wait 0.1");
+        MagiNumberSetting.UpdateTime = 1;
+        Assert.Equal(last + 60, PlayerPrefs.GetInt("LastUpdateTime"));
     }
 
     [Fact]
@@ -180,6 +190,9 @@ public class JobTests : Play
         Run("cancel", "video ok", "video skip", "tap 1", "watch", "wait 1.5");
         Assert.DoesNotContain("MessagePnl", Show());
         Assert.Equal("1,0:00:0:0:", Status);
+        // After a crystal's video cannot be had, the bonus video grants the bonus.
+        Run("video fail", "tap 1", "watch", "wait 1.5", "cancel", "video ok", "bonus", "watch", "wait 5.5");
+        Assert.Contains("BonusBGM: bonus_bgm, volume 1, played 1", Show());
     }
 
     [Fact]

@@ -29,6 +29,8 @@ namespace SocialConnector {
             BreakTime = 0;
             // ファイル名及び保存先
             ImgPath = Application.persistentDataPath + FileName;
+            // 前回のキャプチャを消してから撮る
+            if (File.Exists(ImgPath)) File.Delete(ImgPath);
             // The file is written asynchronously under persistentDataPath, so the loop below polls
             // for it.
             ScreenCapture.CaptureScreenshot(FileName); // キャプチャ開始
