@@ -828,6 +828,9 @@ void MonsterReplacement(){
 
             if (PlayerPrefs.GetFloat("magiPoint") < MagiNumberSetting.UpdatePointLimit()) {
                 ChangeState(1);
+				// A failed video may have left the error in the message's place.
+				WelcomePnl.transform.GetChild(0).GetChild(0).gameObject.SetActive(true);
+				WelcomePnl.transform.GetChild(0).GetChild(1).gameObject.SetActive(false);
 				// Gains are capped at UpdatePointLimit. AddPoint keeps the granted amount for
 				// DoublePoint.
 				if ((Point + PlayerPrefs.GetFloat("magiPoint")) <= MagiNumberSetting.UpdatePointLimit()) {

@@ -147,6 +147,14 @@ public class JobTests : Play
         Run("wait 0.1");
         MagiNumberSetting.UpdateTime = 1;
         Assert.Equal(last + 60, PlayerPrefs.GetInt("LastUpdateTime"));
+        // After a doubling video cannot be had, the next power that comes in is shown, not the error.
+        PlayerPrefs.SetInt("LastUpdateTime", Now - 10800);
+        Run("wait 0.1", "video fail", "watch", "wait 1.5", "cancel");
+        PlayerPrefs.SetInt("LastUpdateTime", Now - 10800);
+        Run("wait 0.1");
+        screen = Show();
+        Assert.Contains("WelcomePnl/Window/Message: 魔力が", screen);
+        Assert.DoesNotContain("WelcomePnl/Window/Error", screen);
     }
 
     [Fact]
