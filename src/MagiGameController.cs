@@ -132,7 +132,7 @@ public class MagiGameController : MonoBehaviour {
 			PlayerPrefs.SetInt("LastCrystalTime", MagiTimer.GetUnixTime(DateTime.Now)- MagiNumberSetting.CrystalRespawnTime);
 		}
 
-        //題37// 100レベル到達で課題達成ボタン表示
+        // 100レベル到達で課題達成ボタン表示
         if (PlayerPrefs.GetInt("MaxLevel") >= 100)
         {
             // The completion button mirrors MaxLevel >= 100. UpdateMaxLevel shows it later only on
@@ -236,7 +236,7 @@ public class MagiGameController : MonoBehaviour {
 				ObjectDrag(DragItem);
 		}
 
-		//52 タッピング可能タイマー操作
+		// タッピング可能タイマー操作
 		if (tappingTimer_flg) {
 			TappingTimerSet();
 		}
@@ -358,7 +358,6 @@ public class MagiGameController : MonoBehaviour {
 								n += 1;
 								InjObj.GetComponent<MagiObjectDestroyer>().DestroyObj.transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>(MagiNumberSetting.MonstersPath(InjObj.GetComponent<MagiObjectStatus>().Level));
 
-								//メモ33
 								if (InjObj.GetComponent<MagiObjectStatus>().Level > PlayerPrefs.GetInt("MaxLevel")) {
 									PlayerPrefs.SetInt("MaxLevel", InjObj.GetComponent<MagiObjectStatus>().Level);
 								}
@@ -371,7 +370,6 @@ public class MagiGameController : MonoBehaviour {
 								n += 1;
 								InjObj.GetComponent<MagiObjectDestroyer>().DestroyObj.transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>(MagiNumberSetting.MonstersPath(InjObj.GetComponent<MagiObjectStatus>().Level));
 
-								//メモ33
 								if (InjObj.GetComponent<MagiObjectStatus>().Level > PlayerPrefs.GetInt("MaxLevel")) {
 									PlayerPrefs.SetInt("MaxLevel", InjObj.GetComponent<MagiObjectStatus>().Level);
 								}
@@ -434,7 +432,6 @@ public class MagiGameController : MonoBehaviour {
 								n += 1;
 								InjObj.GetComponent<MagiObjectDestroyer>().DestroyObj.transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>(MagiNumberSetting.MonstersPath(InjObj.GetComponent<MagiObjectStatus>().Level));
 
-								//メモ33
 								if (InjObj.GetComponent<MagiObjectStatus>().Level > PlayerPrefs.GetInt("MaxLevel")) {
 									PlayerPrefs.SetInt("MaxLevel", InjObj.GetComponent<MagiObjectStatus>().Level);
 								}
@@ -447,7 +444,6 @@ public class MagiGameController : MonoBehaviour {
 								n += 1;
 								InjObj.GetComponent<MagiObjectDestroyer>().DestroyObj.transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>(MagiNumberSetting.MonstersPath(InjObj.GetComponent<MagiObjectStatus>().Level));
 
-								//メモ33
 								if (InjObj.GetComponent<MagiObjectStatus>().Level > PlayerPrefs.GetInt("MaxLevel")) {
 									PlayerPrefs.SetInt("MaxLevel", InjObj.GetComponent<MagiObjectStatus>().Level);
 								}
@@ -582,7 +578,6 @@ void ReScale(GameObject Obj, int index){
     }
 }
 
-//メモ33
 void MonsterReplacement(){
     // The one-based injection marker follows the monster when the two slots swap.
     if (injectionIndex > 0) {
@@ -648,11 +643,10 @@ void MonsterReplacement(){
                         // The slot goes back to its placeholder before the object is destroyed for
                         // power.
                         ObjectList[DragIndex] = BaseObject;
-				      	ObjectDelete ();//題35
+				      	ObjectDelete ();
                         BaseObject.GetComponent<MagiObjectStatus>().NotSetUp ();
                         DeleteFlg = false;
 
-                                            //題33
                         if (injectionIndex == DragIndex + 1) {
                             injectionIndex = 0;
                         }
@@ -697,7 +691,6 @@ void MonsterReplacement(){
 		              			// slot becomes a placeholder.
 		              			ReScale (DragItem, DropIndex);
 
-		              			//題33
 		              			if (injectionIndex > 0) {
 				              		if (injectionIndex == (DragIndex+1)) {
 				              			injectionIndex = DropIndex+1;
@@ -769,7 +762,6 @@ void MonsterReplacement(){
 
 	void ObjectDrag(GameObject Obj)
 	{
-		//メモ52
 		if (TappingTimer > Obj.GetComponent<MagiObjectStatus>().TappingMargin) {
           // Movement starts only after TappingMargin, so short taps never shift the object. The
           // 0.5 lift keeps it above the finger.
@@ -787,7 +779,6 @@ void MonsterReplacement(){
 		// the same release.
 		foreach (GameObject Obj in ObjectList) {
 			if ((Obj != DragItem) && AreaCheckReply(Obj, TappingPoint())) {
-                //題33
                 if (Obj.GetComponent<MagiObjectStatus>().Dropable) {
 			      DropObject = Obj;
 			      DropIndex = n;
@@ -819,7 +810,6 @@ void MonsterReplacement(){
 
 
     void PointUp(){
-        //メモ22
         if ((MagiTimer.GetUnixTime(DateTime.Now) - PlayerPrefs.GetInt("LastUpdateTime")) >= 180f) {
 
             // Power is a whole number of UpdateTime steps times UpdatePoint. Example: if
@@ -1056,7 +1046,7 @@ void MonsterReplacement(){
 		nModal.transform.GetChild (0).GetComponent<MagiTradeMenuController> ().GameCtrl = this.gameObject;
 	}
 
-	//50 SE再生メソッド
+	// SE再生メソッド
 	public AudioClip[] se;
 	public void SEPlay(int n) {
 		// Playing any sound switches the state to Picture, which pauses board input until a
@@ -1145,14 +1135,14 @@ void MonsterReplacement(){
     adMob.RewardShow(1);
   }
 
-  //題9:ダブルボーナス
+  // ダブルボーナス
   public void DoublePointReward(){
     SEPlay(2);
     WelcomePnl.SetActive(false);
     adMob.RewardShow(2);
   }
 
-  //題9:ダブルボーナス
+  // ダブルボーナス
   public void DoublePoint(){
     tmpPoint = PlayerPrefs.GetFloat("magiPoint");
     // The doubling is animated over 30 frames of PowerView.
@@ -1164,7 +1154,7 @@ void MonsterReplacement(){
     state = State.Play;
   }
 
-  //題9:ダブルボーナス
+  // ダブルボーナス
   public void DoublePointCancel(){
     SEPlay(2);
     WelcomePnl.SetActive(false);
@@ -1297,7 +1287,6 @@ void MonsterReplacement(){
     UpObj.GetComponent<MagiObjectDestroyer>().DestroyObj.transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>(MagiNumberSetting.MonstersPath(UpObj.GetComponent<MagiObjectStatus>().Level));
 
 
-    //題33
       UpObj.GetComponent<MagiObjectDestroyer>().DestroyObj.transform.GetChild(0).GetComponent<MagiMButtonMoveController>().MonsterEF = UpObj.transform.parent.parent.GetComponent<MagiObjectManager>().MonsterEF[MagiNumberSetting.MonsterEF(UpObj.GetComponent<MagiObjectStatus>().Level)];
       UpObj.GetComponent<MagiObjectDestroyer>().DestroyObj.transform.GetChild(0).GetComponent<MagiMButtonMoveController>().EFCheck();
       // Clears the injection marker so the next tick picks a target again.
@@ -1420,13 +1409,12 @@ void MonsterReplacement(){
 	public Sprite RebootSprite;
 	public Sprite BlueFireSprite;
 
-	//61 タッブエフェクト
+	// タップエフェクト
 	public GameObject TapEF;
 
-	//108 タッブエフェクトボーナスタイム
+	// タップエフェクトボーナスタイム
 	public GameObject TapEF2;
 
-  //題37
 
 public int MagicNum;
 public GameObject CongratulationCvs;
