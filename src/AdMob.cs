@@ -129,7 +129,6 @@ public class AdMob : MonoBehaviour
         bannerView.LoadAd(request);
         // Hidden right after loading; BnShow decides when it appears.
         bannerView.Hide();
-        return;
     }
 
     //報酬型広告のリクエスト

@@ -88,7 +88,7 @@ public class MagiButtonLayout : MonoBehaviour {
                     // Shifts by rows of three past the ninth entry, e.g. 16 gives ceil(7/3) = 3
                     // rows, or 12.36 units.
                     float ln = Mathf.Ceil((PlayerPrefs.GetInt("LastTradeNumber") -9) / 3.0f);
-                    transform.GetChild(0).GetChild(0).transform.localPosition += new Vector3(0f, ln * 4.12f, 0f);
+                    transform.GetChild(0).GetChild(0).localPosition += new Vector3(0f, ln * 4.12f, 0f);
                 }
             }
             //交換所から来ていないなら
@@ -97,8 +97,7 @@ public class MagiButtonLayout : MonoBehaviour {
                 // List mode unlocks at MaxLevel >= i, without the trade screen's offset of 3.
                 if (PlayerPrefs.GetInt("MaxLevel") >= i)
                 {
-                    GameObject cl = null;
-                    cl = Instantiate(Content, Viewport);
+                    GameObject cl = Instantiate(Content, Viewport);
                     cl.transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>(MagiNumberSetting.MonstersPath(i));
                     customSB.Append("Lv.");
                     customSB.Append(i.ToString());
@@ -107,8 +106,7 @@ public class MagiButtonLayout : MonoBehaviour {
                 }
                 else
                 {
-                    GameObject cl = null;
-                    cl = Instantiate(Content, Viewport);
+                    GameObject cl = Instantiate(Content, Viewport);
                     cl.GetComponent<Image>().sprite = UnknownTx;
                     cl.transform.GetChild(0).gameObject.SetActive(false);
                     customSB.Append("Lv.");

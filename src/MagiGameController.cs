@@ -663,7 +663,6 @@ void MonsterReplacement(){
 		              				if (injectionIndex == (DragIndex+1)) {
 		              					injectionIndex = DropIndex+1;
 		              				}
-		                			GameObject Obj = (GameObject)ObjectList[injectionIndex-1];
 		              			}
 		              			DropObject.GetComponent<MagiObjectStatus>().EXP += DragItem.GetComponent<MagiObjectStatus>().EXP;
 		              			LevelUp (DropObject);
@@ -731,8 +730,7 @@ void MonsterReplacement(){
 
   public Vector3 TappingPoint(){
     // z = 10 sets the world depth for the screen-to-world conversion.
-    Vector3 Tpoint = mainCam.ScreenToWorldPoint(new Vector3 (Input.mousePosition.x, Input.mousePosition.y, 10f));
-    return Tpoint;
+    return mainCam.ScreenToWorldPoint(new Vector3 (Input.mousePosition.x, Input.mousePosition.y, 10f));
   }
 
   void ObjectDestroyer(){

@@ -12,7 +12,7 @@ public class MagiObjectAreaChecker: MonoBehaviour
         {
             if (transform.GetChild(0).gameObject.activeSelf)
             {
-                transform.GetChild(0).transform.position -= offSet;
+                transform.GetChild(0).position -= offSet;
             }
         }
     }

@@ -13,7 +13,7 @@ public class MagiOptionButton : MonoBehaviour {
         // Only one window at a time: Open stays true until MagiOptionWindow.WindowClose clears it.
         if(!Open) {
             GameCtrl.GetComponent<MagiGameController>().ChangeState(1);
-            var OpenCvs = Instantiate(OptionCvs) as GameObject;
+            var OpenCvs = Instantiate(OptionCvs);
             OpenCvs.GetComponent<MagiOptionWindow>().OptionBt = gameObject;
             Open = true;
         }

@@ -103,8 +103,6 @@ public class MagiTradeMenuController : MonoBehaviour {
     /// 画像からオブジェクト番号変換処理
     /// </summary>
     private int ImgToNumber(Image img) {
-        int n = 1;
-        n = int.Parse(img.sprite.name.Substring(7, 3));
-        return n;
+        return int.Parse(img.sprite.name.Substring(7, 3));
     }
 }

@@ -11,9 +11,6 @@ namespace SocialConnector {
         private float BreakTime; // Break時間
         private string FileName = "/Screenshot.png"; // ファイル名
 
-        public MagiTweetButton() {
-        }
-
         /// <summary>
         /// ツイートボタンが押された
         /// </summary>
@@ -25,7 +22,6 @@ namespace SocialConnector {
         /// キャプチャをシェア
         /// </summary>
         IEnumerator CaptureScreenshot() {
-            ImgPath = null;
             BreakTime = 0;
             // ファイル名及び保存先
             ImgPath = Application.persistentDataPath + FileName;
