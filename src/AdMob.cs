@@ -119,7 +119,7 @@ public class AdMob : MonoBehaviour
     {
         string ad_id = "YOUR_BANNER_AD_UNIT_ID";
         bannerView = new BannerView(ad_id, AdSize.Banner, AdPosition.Bottom);
-        bannerView.OnAdOpening += (object handler, EventArgs EventArgs) =>
+        bannerView.OnAdOpening += (object sender, EventArgs args) =>
         {
             BNReboot_flg = true;
         };
@@ -151,22 +151,22 @@ public class AdMob : MonoBehaviour
 
         //イベントを登録 最後に
         //報酬もらえた
-        _reward.OnAdRewarded += (object handler, Reward EventArgs) =>
+        _reward.OnAdRewarded += (object sender, Reward args) =>
         {
             Rwreward_flg = true;
         };
         //動画見終わった
-        _reward.OnAdClosed += (object handler, EventArgs EventArgs) =>
+        _reward.OnAdClosed += (object sender, EventArgs args) =>
         {
             Rwclose_flg = true;
         };
         //動画読込み終了
-        _reward.OnAdLoaded += (object handler, EventArgs EventArgs) =>
+        _reward.OnAdLoaded += (object sender, EventArgs args) =>
         {
             Rwloaded_flg = true;
         };
         //動画読込みでエラー
-        _reward.OnAdFailedToLoad += (object handler, AdFailedToLoadEventArgs EventArgs) =>
+        _reward.OnAdFailedToLoad += (object sender, AdFailedToLoadEventArgs args) =>
         {
             Rwloaderr_flg = true;
         };

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class MagiExpGageController : MonoBehaviour {
 
-    GameObject Mater;
+    GameObject Meter;
     GameObject Mask;
 
     [SerializeField]
@@ -17,7 +17,7 @@ public class MagiExpGageController : MonoBehaviour {
 
     private void Awake()
     {
-        Mater = transform.GetChild(0).GetChild(0).gameObject;
+        Meter = transform.GetChild(0).GetChild(0).gameObject;
         Mask = transform.GetChild(0).gameObject;
         GageCtrl();
     }
@@ -33,7 +33,7 @@ public class MagiExpGageController : MonoBehaviour {
         // Level 100 is the cap: the bar is drawn full and the numbers cleared.
         if(Level == 100)
         {
-            Mater.transform.localPosition = new Vector3(
+            Meter.transform.localPosition = new Vector3(
                 2.26f,
                 2.16f,
                 0f);
@@ -51,7 +51,7 @@ public class MagiExpGageController : MonoBehaviour {
         {
             // Offset is 215 × (1 − ExpRate), e.g. ExpRate 0.4 moves the meter 129 right and the
             // mask 129 left.
-            Mater.transform.localPosition = new Vector3(
+            Meter.transform.localPosition = new Vector3(
                 2.26f + (215f - ExpRate * 215f),
                 2.16f,
                 0f);

@@ -252,7 +252,7 @@ public class MagiGameController : MonoBehaviour {
 		   // board.
 		   if ((PlayerPrefs.GetString("GameStatus").Length - PlayerPrefs.GetString("GameStatus").Replace(':'.ToString(), String.Empty).Length) == 4) {
 				int n = 0;
-				foreach (string st in GameStateLoder(PlayerPrefs.GetString("GameStatus"))) {
+				foreach (string st in GameStateLoader(PlayerPrefs.GetString("GameStatus"))) {
 					if (st == "0") {
 						ObjectList.Add(ob[n]);
 					}else if (st == "00"){
@@ -974,7 +974,7 @@ void MonsterReplacement(){
 	/// <summary>
 	/// Expects exactly four ':'-terminated tokens. FirstSetter checks the count before calling.
 	/// </summary>
-	string[] GameStateLoder(string state){
+	string[] GameStateLoader(string state){
 		string[] s = new string[4];
 		int n = 0;
 		for (int i = 0; i < 4; i++) {

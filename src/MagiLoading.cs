@@ -7,13 +7,13 @@ public class MagiLoading : MonoBehaviour {
     void Awake() {
         // Caps the height at 1600 pixels and keeps the aspect ratio, e.g. 1080x2400 becomes
         // 720x1600, while smaller screens stay at scale 1.
-        var ration = 1600.0f / Screen.height;
-        if (ration > 1.0f)
+        var ratio = 1600.0f / Screen.height;
+        if (ratio > 1.0f)
         {
-            ration = 1.0f;
+            ratio = 1.0f;
         }
-        var width = (int)(Screen.width * ration);
-        var height = (int)(Screen.height * ration);
+        var width = (int)(Screen.width * ratio);
+        var height = (int)(Screen.height * ratio);
         Screen.SetResolution(width, height, true, 15);
     }
     // Use this for initialization

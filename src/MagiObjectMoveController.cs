@@ -20,7 +20,7 @@ public class MagiObjectMoveController : MonoBehaviour {
     {
         Vector3 ThisPosition = transform.position;
         // Only x and y count; z is left unchanged.
-        float dintance = Mathf.Sqrt( Mathf.Pow((MoveTarget.x - ThisPosition.x),2)
+        float distance = Mathf.Sqrt( Mathf.Pow((MoveTarget.x - ThisPosition.x),2)
                         + Mathf.Pow((MoveTarget.y - ThisPosition.y),2));
 
         float angle = Mathf.Atan2(MoveTarget.x - ThisPosition.x,
@@ -29,15 +29,15 @@ public class MagiObjectMoveController : MonoBehaviour {
 
         // Each frame covers MoveSpeed times the remaining distance, so the motion slows down, e.g.
         // 0.5 halves the gap every frame, until it is within 0.1 and snaps.
-        if (Mathf.Abs(dintance) > 0.1)
+        if (Mathf.Abs(distance) > 0.1)
         {
             // Speeds above 1 would overshoot the target, so they are clamped.
             if (MoveSpeed > 1)
             {
                 MoveSpeed = 1;
             }
-            transform.position += new Vector3(Unitv.x * dintance * MoveSpeed,
-                                                Unitv.y * dintance *  MoveSpeed, 0);
+            transform.position += new Vector3(Unitv.x * distance * MoveSpeed,
+                                                Unitv.y * distance *  MoveSpeed, 0);
         }
         else
         {

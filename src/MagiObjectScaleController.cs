@@ -4,7 +4,7 @@ using UnityEngine;
 public class MagiObjectScaleController:MonoBehaviour {
     //サイズの目標値
     float ScaleTarget;
-    float BiginScale;
+    float BeginScale;
     float ScaleRate;
     public bool ScaleFlg = false;
     public float ScaleSpeed;
@@ -19,10 +19,10 @@ public class MagiObjectScaleController:MonoBehaviour {
     {
         //拡大率を目標値にする
         ScaleTarget = transform.localScale.x * targetScale;
-        BiginScale = transform.localScale.x;
+        BeginScale = transform.localScale.x;
         // Splits the change into steps sized for the current frame time, e.g. 60 fps and
         // ScaleSpeed 0.5 gives 30 steps.
-        ScaleRate = (ScaleTarget - BiginScale) / ((1 / Time.deltaTime) * ScaleSpeed);
+        ScaleRate = (ScaleTarget - BeginScale) / ((1 / Time.deltaTime) * ScaleSpeed);
         ScaleFlg = true;
     }
     //サイズの変更
@@ -33,7 +33,7 @@ public class MagiObjectScaleController:MonoBehaviour {
 
         // The direction decides which overshoot to catch, and snapping to the target ends the
         // scaling.
-        if (BiginScale < ScaleTarget)
+        if (BeginScale < ScaleTarget)
         {
             if (transform.localScale.x > ScaleTarget)
             {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class MagiTradeMenuController : MonoBehaviour {
-    bool MassageFlg; // エラーメッセージフラグ
+    bool MessageFlg; // エラーメッセージフラグ
     bool MagicFlg; // エラーメッセージ判別フラグ
     public GameObject GameCtrl; // ゲームコントローラ
     /// <summary>
@@ -20,7 +20,7 @@ public class MagiTradeMenuController : MonoBehaviour {
 	/// </summary>
 	void Update () {
         // エラーメッセージ表示・非表示切り替え
-        if (MassageFlg) {
+        if (MessageFlg) {
             if(!transform.parent.GetChild(1).gameObject.activeSelf) {
                 if (MagicFlg) {
                     transform.parent.GetChild(1).gameObject.SetActive(true);
@@ -36,7 +36,7 @@ public class MagiTradeMenuController : MonoBehaviour {
             }
             // Only the point-shortage message is dismissed by Fire1; the board-full one is not.
             if(!MagicFlg && Input.GetButtonDown("Fire1")) {
-                MassageFlg = false;
+                MessageFlg = false;
             }
         } else {
             if(transform.parent.GetChild(1).gameObject.activeSelf) {
@@ -88,12 +88,12 @@ public class MagiTradeMenuController : MonoBehaviour {
                     BackButton();
                 } else {
                     GameCtrl.GetComponent<MagiGameController>().SEPlay(2);
-                    MassageFlg = true;
+                    MessageFlg = true;
                     MagicFlg = false;
                 }
             } else {
                 GameCtrl.GetComponent<MagiGameController>().SEPlay(2);
-                MassageFlg = true;
+                MessageFlg = true;
                 MagicFlg = true;
             }
         }
