@@ -178,7 +178,7 @@ public class JobTests : Play
         PlayerPrefs.SetInt("AutoEndTime", Now + 1);
         Run("wait 0.1");
         Assert.Matches("AutoTimeButton/Reboot: ６０：０[０１]", Show());
-        PlayerPrefs.SetInt("AutoEndTime", Now - 3600);
+        PlayerPrefs.SetInt("AutoEndTime", Now - MagiNumberSetting.AutoRebootTime);
         Run("wait 0.1", "bonus");
         screen = Show();
         Assert.Contains("AutoTimeButton/Icon [blue_fire]", screen);
