@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// One test a job of shared/jobs.md, through the example's scenes and commands.
+// One test a job that the game offers, through the example's scenes and commands.
 public class JobTests : Play
 {
     [Fact]
